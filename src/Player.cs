@@ -28,13 +28,13 @@ public class Player : MonoBehaviour
         GetComponent<AudioSource>().PlayOneShot(hurtSound);
 
         Debug.Log(lifepoints);
-        // lifepoints is not restored here, so after the first death every later hit runs this
-        // branch again.
         if (lifepoints < 1) {
             transform.Rotate(-90, 0, 0);
             Instantiate(bloodParticles, transform);
             GetComponent<AudioSource>().PlayOneShot(dieSound);
             transform.position = spawnPoints[Random.Range(0, spawnPoints.Length)].position;
+            transform.Rotate(90, 0, 0);
+            lifepoints = 15;
         }
     }
 }

@@ -40,6 +40,7 @@ public class Samurai : MonoBehaviour {
                     if (!isDying) {
                         isDying = true;
                         agent.enabled = false;
+                        StopAllCoroutines();
                         GetComponent<AudioSource>().PlayOneShot(dieSound);
                         transform.Rotate(-90, 0, 0);
                         Instantiate(bloodParticles, transform);
@@ -56,7 +57,7 @@ public class Samurai : MonoBehaviour {
 
     /// <summary>
     /// Restarts itself, so the tower is struck every 3 seconds, first 3 seconds after arrival,
-    /// until this object is destroyed.
+    /// until it dies.
     /// </summary>
     IEnumerator AttackTower() {
        yield return new WaitForSeconds(3);

@@ -116,6 +116,7 @@ public class MonoBehaviour : Behaviour
     }
 
     public void StartCoroutine(string methodName, object value = null) => World.Run(this, (IEnumerator)Call(methodName, value));
+    public void StopAllCoroutines() => World.routines.RemoveAll(r => r.Item1 == this);
 }
 
 public class Rigidbody : Component
@@ -166,13 +167,11 @@ public static class Input
     public static float GetAxis(string axisName) => heldAxes.Contains(axisName) ? 1 : 0;
 }
 
-// The host builds the scenes and loads the one named in sceneToLoad.
 public static class World
 {
-    public const float viewDistance = 100;
     public static readonly List<GameObject> objects = new();
     public static string sceneToLoad;
-    static readonly List<(MonoBehaviour, IEnumerator, float)> routines = new();
+    internal static readonly List<(MonoBehaviour, IEnumerator, float)> routines = new();
     static readonly HashSet<(Collider, Collider)> touching = new();
 
     internal static bool Under(Transform t, Transform ancestor) => t != null && (t == ancestor || Under(t.parent, ancestor));
@@ -224,7 +223,7 @@ public static class World
             routines.Remove(r);
             Run(r.Item1, r.Item2);
         }
-        foreach (var o in objects.Where(o => !o.outOfView && o.transform.position.magnitude > viewDistance).ToList()) {
+        foreach (var o in objects.Where(o => !o.outOfView && o.transform.position.magnitude > 100).ToList()) {
             o.outOfView = true;
             Send(o, "OnBecameInvisible");
         }

@@ -82,6 +82,11 @@ public class GameTests
         Assert.Equal((6, 0f, z), (tower.lifepoints, sword.rotation.eulerAngles.y, samurai.position.z));
         Scenes.Run(0.2f);
         Assert.Equal(3, tower.lifepoints);
+        Find<Transform>("Keyboard").Rotate(0, 180, 0);
+        Throw();
+        Throw();
+        Throw();
+        Assert.Equal(3, tower.lifepoints);
     }
 
     [Fact]
@@ -108,7 +113,7 @@ public class GameTests
         player.lifepoints = 1;
         player.transform.position = new Vector3(50, 0, 50);
         player.loseLife();
-        Assert.Equal((270f, 0f), (player.transform.rotation.eulerAngles.x, player.transform.position.x));
+        Assert.Equal((0f, 0f, 15), (player.transform.rotation.eulerAngles.x, player.transform.position.x, player.lifepoints));
         Assert.Contains(player.transform.position.z, new[] { 8f, 10f });
     }
 }
